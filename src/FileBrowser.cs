@@ -2125,6 +2125,7 @@ namespace LControl
 				}
 				else
 				{
+					this.Folder.RootPath = value;
 					this._RootPath = new LControl.LPath(value);
 
 					if(value == "")
@@ -2283,7 +2284,11 @@ namespace LControl
 
 		private void Menu_Rename_Click(object sender, System.EventArgs e)
 		{
-			
+			// FileView_AfterLabelEdit renames the item once the edit ends.
+			if(FileView.SelectedItems.Count != 0)
+			{
+				FileView.SelectedItems[0].BeginEdit();
+			}
 		}
 
 		

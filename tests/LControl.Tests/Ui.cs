@@ -4,6 +4,8 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace LControl.Tests
 {
     /// <summary>
@@ -44,6 +46,44 @@ namespace LControl.Tests
                 Application.DoEvents();
                 Thread.Sleep(10);
             }
+        }
+
+        /// <summary>
+        /// Answers the next modal form of type T (a dialog or a message box) once it is shown.
+        /// </summary>
+        public static void WhenShown<T>(Action<T> answer) where T : Form
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            timer.Interval = 50;
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms)
+                {
+                    if (f is T && f.Visible && f.Modal)
+                    {
+                        timer.Stop();
+                        answer((T)f);
+                        return;
+                    }
+                }
+            };
+            timer.Start();
+        }
+
+        /// <summary>
+        /// Calls a protected or private method, such as a control's OnKeyUp, as the control itself would.
+        /// </summary>
+        public static object Call(object o, string name, params object[] args)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly))
+                {
+                    if (m.Name == name && m.GetParameters().Length == args.Length)
+                        return m.Invoke(o, args);
+                }
+            }
+            throw new MissingMethodException(name);
         }
 
         public static T Get<T>(object o, string name)

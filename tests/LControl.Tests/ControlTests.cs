@@ -100,6 +100,13 @@ namespace LControl.Tests
 
         static TextBox Box(CommandTextBox c) { return Ui.Get<TextBox>(c, "textBox"); }
 
+        static CommandTextBox Prompted()
+        {
+            CommandTextBox c = new CommandTextBox();
+            c.Prompt = "> ";
+            return c;
+        }
+
         static void Type(CommandTextBox c, string text)
         {
             TextBox box = Box(c);
@@ -118,8 +125,7 @@ namespace LControl.Tests
         {
             Ui.Run(() =>
             {
-                CommandTextBox c = new CommandTextBox();
-                c.Prompt = "> ";
+                CommandTextBox c = Prompted();
                 List<string> commands = new List<string>();
                 c.CommandChanged += (s, e) => commands.Add(c.Command);
                 Ui.Show(c);
@@ -144,8 +150,7 @@ namespace LControl.Tests
         {
             Ui.Run(() =>
             {
-                CommandTextBox c = new CommandTextBox();
-                c.Prompt = "> ";
+                CommandTextBox c = Prompted();
                 Ui.Show(c);
                 c.AppendText("out\r\n");
                 Type(c, "ls");
@@ -161,8 +166,7 @@ namespace LControl.Tests
         {
             Ui.Run(() =>
             {
-                CommandTextBox c = new CommandTextBox();
-                c.Prompt = "> ";
+                CommandTextBox c = Prompted();
                 Ui.Show(c);
                 Type(c, "abc");
                 TextBox box = Box(c);

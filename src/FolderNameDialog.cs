@@ -33,10 +33,6 @@ namespace LControl
             {
                 return textBox1.Text;
             }
-            set
-            {
-                textBox1.Text = value;
-            }
         }
 
         #region Windows Form Designer generated code

@@ -325,7 +325,7 @@ namespace LControl.Tests
                 LocalFileBrowser b = Open(d);
                 Ui.WhenShown<FolderNameDialog>(f =>
                 {
-                    f.FolderName = "made";
+                    F<TextBox>(f, "textBox1").Text = "made";
                     F<Button>(f, "btnOK").PerformClick();
                 });
                 Click(b, "Menu_NewFolder");

@@ -34,10 +34,6 @@ namespace System.Windows.Forms
             {
                 return this._Retract;
             }
-            set
-            {
-                this._Retract = value;
-            }
         }
 
         public string Text
@@ -45,10 +41,6 @@ namespace System.Windows.Forms
             get
             {
                 return this._Text;
-            }
-            set
-            {
-                this._Text = value;
             }
         }
 
@@ -58,10 +50,6 @@ namespace System.Windows.Forms
             {
                 return this._ImageIndex;
             }
-            set
-            {
-                this._ImageIndex = value;
-            }
         }
 
         public object Tag
@@ -69,10 +57,6 @@ namespace System.Windows.Forms
             get
             {
                 return this._Tag;
-            }
-            set
-            {
-                this._Tag = value;
             }
         }
 

@@ -187,10 +187,12 @@ namespace LControl
 		//THIS FUNC MUST INVOKE WITHIN SAME THREAD 布局线程有关，在布局线程中完成，可以消除布局线程与父窗口线程的冲突
 		public void AppendText(string Text)
 		{
-			ptext = ptext + Text + Prompt;
 			// The TextChanged raised by the append must not be read as user input.
 			HandleTextChanged = false;
-			textBox.AppendText(Text + Prompt + _Command);
+			// The output goes in before the command being typed, which stays at the end. Inside a
+			// CommandChanged handler the entered line is already part of ptext and is not repeated.
+			textBox.Text = textBox.Text.Insert(ptext.Length, Text + Prompt);
+			ptext = ptext + Text + Prompt;
 			textBox.SelectionStart = textBox.Text.Length;
 			textBox.ScrollToCaret();
 		}

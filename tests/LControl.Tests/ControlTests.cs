@@ -127,21 +127,42 @@ namespace LControl.Tests
             {
                 CommandTextBox c = Prompted();
                 List<string> commands = new List<string>();
-                c.CommandChanged += (s, e) => commands.Add(c.Command);
+                c.CommandChanged += (s, e) =>
+                {
+                    commands.Add(c.Command);
+                    c.AppendText("answer\r\n");
+                };
                 Ui.Show(c);
                 Type(c, "dir");
                 Assert.Equal("dir", c.Command);
                 Enter(c);
-                Assert.Equal(new[] { "dir" }, commands.ToArray());
                 Assert.Equal("", c.Command);
-                Assert.EndsWith("> dir\r\n> ", Box(c).Text);
+                Assert.EndsWith("> dir\r\n> answer\r\n> ", Box(c).Text);
+                Type(c, "pwd");
+                Enter(c);
+                Assert.Equal(new[] { "dir", "pwd" }, commands.ToArray());
+            });
+        }
 
-                c.AppendText("result\r\n");
-                Thread worker = new Thread(() => c.MT_AppendText("from worker\r\n"));
+        [Fact]
+        public void Job19_OutputWhileTypingGoesBeforeTheHalfCommand()
+        {
+            Ui.Run(() =>
+            {
+                CommandTextBox c = Prompted();
+                List<string> commands = new List<string>();
+                c.CommandChanged += (s, e) => commands.Add(c.Command);
+                Ui.Show(c);
+                Type(c, "cat fi");
+                Thread worker = new Thread(() => c.MT_AppendText("tick\r\n"));
                 worker.Start();
                 while (worker.IsAlive)
                     Application.DoEvents();
-                Assert.EndsWith("> result\r\n> from worker\r\n> ", Box(c).Text);
+                Assert.EndsWith("> tick\r\n> cat fi", Box(c).Text);
+                Type(c, "l");
+                Type(c, "e.txt");
+                Enter(c);
+                Assert.Equal(new[] { "cat file.txt" }, commands.ToArray());
             });
         }
 

@@ -143,6 +143,8 @@ namespace LControl
 			Menu_Delete.Text = LControl_Language.strMenu_Delete;
 			Menu_Refresh.Text = LControl_Language.strMenu_Refresh;
 			Menu_NewFolder.Text = LControl_Language.strMenu_NewFolder;
+			Menu_Rename.Text = LControl_Language.strMenu_Rename;
+			Menu_Properties.Text = LControl_Language.strMenu_Properties;
 
 			Btn_CopyTo.Text = LControl_Language.strTB_CopyTo;
 			Btn_CopyTo.ToolTipText = LControl_Language.strTB_CopyTo;
@@ -168,6 +170,7 @@ namespace LControl
 			Menu_View_Details.Text = LControl_Language.strTM_Detail;
 			Menu_View_List.Text = LControl_Language.strTM_List;
 			Menu_View_Icon.Text = LControl_Language.strTM_Icon;
+			Menu_View_Tile.Text = LControl_Language.strTM_Tile;
 		}
 
 
@@ -2295,12 +2298,12 @@ namespace LControl
 		private void FileView_AfterLabelEdit(object sender, System.Windows.Forms.LabelEditEventArgs e)
 		{
 			// A rename is attempted only for a non-empty label that differs from the item's Name.
-			// The edited item is taken as SelectedItems[0].
-			if(e.Label != null && e.Label != "" && e.Label != FileView.SelectedItems[0].Name)
+			// The edited item is the one the event names, whatever is selected when the edit ends.
+			if(e.Label != null && e.Label != "" && e.Label != FileView.Items[e.Item].Name)
 			{
 				try
 				{
-					ItemInfo ii = FileView.SelectedItems[0].Tag as ItemInfo;
+					ItemInfo ii = FileView.Items[e.Item].Tag as ItemInfo;
 					if(ii.Type == FileType.Folder)
 					{
 						RenameDirectory((LDirectoryInfo)ii.Info,e.Label);

@@ -172,6 +172,7 @@ namespace LControl
 
         private void FolderTree_AfterSelect(object sender, System.Windows.Forms.TreeViewEventArgs e)
         {
+            _SelectedPath = ((TreeNodeTag)e.Node.Tag).FullPath;
             if (this.AfterSelect != null)
             {
                 this.AfterSelect(this, new FolderBrowserEventArgs(((TreeNodeTag)e.Node.Tag).FullPath));

@@ -25,32 +25,28 @@ namespace LControl
                     {
                         return true;
                     }
-                    // Jumps to the first occurrence of the char after the star, with no
-                    // backtracking; "abcbd" against "*bd" fails because the first 'b' is taken.
+                    // The star takes the shortest run after which the rest of the pattern matches;
+                    // "abcbd" against "*bd" passes over the first 'b'.
                     while (index < str.Length)
                     {
-                        if (CompareChar(str[index], Pattern[nextIndex]))
+                        if (CompareString(str.Substring(index), Pattern.Substring(nextIndex)))
                         {
-                            break;
+                            return true;
                         }
                         index++;
                     }
-                    if (index == str.Length)
-                    {
-                        return false;
-                    }
-                    // Consumes both the star's following pattern char and the matched string char.
-                    patternIndex = nextIndex + 1;
-                    index++;
-                    continue;
+                    return false;
                 }
                 if (!CompareChar(str[index++], Pattern[patternIndex++]))
                 {
                     return false;
                 }
             }
-            // Both sides must be used up; "ab" against "ab*" is false since the star is never
-            // reached.
+            // Stars left once the string is used up match the empty run; "ab" matches "ab*".
+            while ((patternIndex < Pattern.Length) && (Pattern[patternIndex] == '*'))
+            {
+                patternIndex++;
+            }
             if ((index == str.Length) && (patternIndex == Pattern.Length))
             {
                 return true;

@@ -51,6 +51,9 @@ namespace LControl.Tests
                 Assert.Equal("inner", Tree(f).SelectedNode.Text);
                 Assert.Equal(Path.Combine(d, "sub", "inner"), selected);
                 Assert.Equal(Path.Combine(d, "sub", "inner"), f.SelectedPath);
+                Tree(f).SelectedNode = root.Nodes["new"];
+                Assert.Equal(Path.Combine(d, "new"), selected);
+                Assert.Equal(Path.Combine(d, "new"), f.SelectedPath);
             });
         }
 

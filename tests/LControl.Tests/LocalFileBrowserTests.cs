@@ -248,12 +248,13 @@ namespace LControl.Tests
         {
             Ui.Run(() =>
             {
+                File.WriteAllText(Path.Combine(d, "notes.v2.txt"), "");
                 LocalFileBrowser b = Open(d);
                 ListView v = List(b);
                 ToolStripTextBox filter = F<ToolStripTextBox>(b, "Filter");
                 filter.Text = "*.txt";
                 PressEnter(filter.TextBox);
-                Assert.Equal(new[] { "a.txt", "sub" }, Names(v));
+                Assert.Equal(new[] { "a.txt", "notes.v2.txt", "sub" }, Names(v));
 
                 Ui.WhenShown<Filter>(f =>
                 {
@@ -351,7 +352,7 @@ namespace LControl.Tests
                 Assert.True(File.Exists(Path.Combine(d, "renamed.txt")));
                 Assert.NotNull(v.Items["renamed.txt"]);
 
-                Select(b, "sub");
+                v.SelectedItems.Clear();
                 Ui.Call(v, "OnAfterLabelEdit", new LabelEditEventArgs(v.Items["sub"].Index, "sub2"));
                 Assert.True(Directory.Exists(Path.Combine(d, "sub2", "inner")));
                 Assert.NotNull(v.Items["sub2"]);
@@ -527,6 +528,8 @@ namespace LControl.Tests
                 LocalFileBrowser en = Open(d);
                 Assert.Equal("Copy(&C)", F<ToolStripItem>(en, "Menu_Copy").Text);
                 Assert.Equal("Folder", List(en).Items["sub"].SubItems[1].Text);
+                Assert.Equal(new[] { "Rename", "Properties", "Tiles" }, new[] { F<ToolStripItem>(en, "Menu_Rename").Text,
+                    F<ToolStripItem>(en, "Menu_Properties").Text, F<ToolStripItem>(en, "Menu_View_Tile").Text });
             });
         }
 

@@ -16,8 +16,10 @@ namespace LControl.Tests
         [InlineData("a1", "a?", false)]
         [InlineData("ABC", "abc", true)]
         [InlineData("abd", "abc", false)]
-        [InlineData("abcbd", "*bd", false)]
-        [InlineData("ab", "ab*", false)]
+        [InlineData("notes.v2.txt", "*.txt", true)]
+        [InlineData("abcbd", "*bd", true)]
+        [InlineData("ab", "ab*", true)]
+        [InlineData("", "*", true)]
         [InlineData("abc", "ab", false)]
         public void WildcardRules(string str, string pattern, bool match)
         {

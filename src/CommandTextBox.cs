@@ -92,7 +92,8 @@ namespace LControl
 		/// <summary>
 		/// The box is kept as ptext (output and prompts, fixed) followed by _Command (what the user
 		/// is typing). Every programmatic Text change must clear HandleTextChanged first. The one
-		/// TextChanged it raises is then skipped and the flag is re-armed.
+		/// TextChanged it raises is then skipped and the flag is re-armed. Setting the same text
+		/// raises no TextChanged, so the flag is then left set.
 		/// </summary>
 		private void textBox_TextChanged(object sender, System.EventArgs e)
 		{
@@ -107,7 +108,7 @@ namespace LControl
 					//记录前缀
 					ptext  = textBox.Text + _Prompt;
 					//文本被修改的方式必须被指定，从而避免函数被递归调用
-					HandleTextChanged = false;
+					HandleTextChanged = (_Prompt == "");
 					// ptext is updated before the prompt is written, so everything up to the new
 					// prompt becomes fixed text.
 					textBox.Text = textBox.Text + _Prompt;
@@ -188,7 +189,7 @@ namespace LControl
 		public void AppendText(string Text)
 		{
 			// The TextChanged raised by the append must not be read as user input.
-			HandleTextChanged = false;
+			HandleTextChanged = (Text + Prompt == "");
 			// The output goes in before the command being typed, which stays at the end. Inside a
 			// CommandChanged handler the entered line is already part of ptext and is not repeated.
 			textBox.Text = textBox.Text.Insert(ptext.Length, Text + Prompt);
@@ -214,7 +215,7 @@ namespace LControl
             // Leaves only the prompt and drops any half-typed command.
             ptext = _Prompt;
             _Command = "";
-            HandleTextChanged = false;
+            HandleTextChanged = (textBox.Text == _Prompt);
             textBox.Text = _Prompt;
             textBox.SelectionStart = textBox.Text.Length;
         }

@@ -177,6 +177,18 @@ namespace LControl
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                // A session that Close did not end is ended with the control. Its QUIT fails on a
+                // connection the server has dropped, and the socket is closed either way.
+                try
+                {
+                    ftpClient.Close();
+                }
+                catch (Exception)
+                {
+                }
+            }
             base.Dispose(disposing);
         }
 

@@ -1190,7 +1190,7 @@ namespace LControl
 			// The path box is laid over the toolbar in the gap between toolStripSeparator4 and
 			// Btn_GoTo, and it is hidden when the gap is under 25 pixels. For example, with the
 			// separator ending at 300 and Btn_GoTo starting at 460, Left is 301 and Width is 158.
-			if(goToBounds.Left - toolStripSplitButton1.Bounds.Right >= 25)
+			if(goToBounds.Left - toolStripSeparator4.Bounds.Right >= 25)
 			{
 				cbPath.Left = toolStripSeparator4.Bounds.Right + 1;
 				cbPath.Width = Btn_GoTo.Bounds.Left - toolStripSeparator4.Bounds.Right - 2;
@@ -1513,7 +1513,8 @@ namespace LControl
 			}
 			catch(Exception)
 			{
-				
+				// cbPath_DropDown shows the error.
+				throw;
 			}
 		}
 
@@ -1780,6 +1781,8 @@ namespace LControl
 							}
 							catch(Exception )
 							{
+								// An invalid regular expression matches nothing.
+								display = false;
 							}
 
 							if(display == true)
@@ -1834,6 +1837,8 @@ namespace LControl
 							}
 							catch(Exception )
 							{
+								// An invalid regular expression matches nothing.
+								display = false;
 							}
 
 							if(display)

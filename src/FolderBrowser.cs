@@ -648,7 +648,8 @@ namespace LControl
                     {
                         // Both separators are accepted and the path is rejoined with backslashes.
                         // For example, "C:/Windows/" gives nodes "C:" ("C:\") and "Windows"
-                        // ("C:\Windows"), with Path "C:\Windows".
+                        // ("C:\Windows"), with Path "C:\Windows". A leading "\\" is kept in the
+                        // full paths, e.g. "\\server\share" gives node "server" ("\\server").
                         char[] ch = { '\\', '/' };
                         string[] names = value.Split(ch, StringSplitOptions.RemoveEmptyEntries);
                         _Nodes.Clear();
@@ -662,7 +663,7 @@ namespace LControl
                             }
                             else
                             {
-                                _Nodes.Add(new LPathNode(name, _Path = name));
+                                _Nodes.Add(new LPathNode(name, _Path = (value.StartsWith("\\\\") ? "\\\\" : "") + name));
                             }
                         }
                         if ((_Path != "") && (_Path[_Path.Length - 1] == ':'))

@@ -148,6 +148,23 @@ namespace LControl.Tests
         }
 
         [Fact]
+        public void Job19_EachCommandArrivesWithTheDefaultEmptyPrompt()
+        {
+            Ui.Run(() =>
+            {
+                CommandTextBox c = new CommandTextBox();
+                List<string> commands = new List<string>();
+                c.CommandChanged += (s, e) => commands.Add(c.Command);
+                Ui.Show(c);
+                Type(c, "a");
+                Enter(c);
+                Type(c, "b");
+                Enter(c);
+                Assert.Equal(new[] { "a", "b" }, commands.ToArray());
+            });
+        }
+
+        [Fact]
         public void Job19_OutputWhileTypingGoesBeforeTheHalfCommand()
         {
             Ui.Run(() =>

@@ -40,6 +40,7 @@ namespace LControl.Tests
             Assert.Equal("", unix.Nodes[0].Value);
             Assert.Equal("/pub", unix.Nodes[1].FullPath);
             Assert.Equal("/", new LPath("///").Path);
+            Assert.Equal(@"\\server\share", new LPath(@"\\server\share").Path);
         }
 
         [Fact]

@@ -49,35 +49,41 @@ namespace System.Windows.Forms
         {
             e.DrawBackground();
             e.DrawFocusRectangle();
+            SolidBrush brush = new SolidBrush(e.ForeColor);
             // Index -1 is the edit area with no selected item, so the current Text is drawn.
             if (e.Index < 0)
             {
                 // Text is always offset by the image width so entries line up whether or not they
                 // have an icon.
-                e.Graphics.DrawString(base.Text, e.Font, new SolidBrush(e.ForeColor), (float) (e.Bounds.Left + this.imgs.ImageSize.Width), (float) (e.Bounds.Top + ((e.Bounds.Height - e.Font.Height) / 2)));
+                e.Graphics.DrawString(base.Text, e.Font, brush, (float) (e.Bounds.Left + this.imgs.ImageSize.Width), (float) (e.Bounds.Top + ((e.Bounds.Height - e.Font.Height) / 2)));
             }
             else if (base.Items[e.Index].GetType() == typeof(ComboBoxExItem))
             {
                 ComboBoxExItem item = (ComboBoxExItem) base.Items[e.Index];
                 // Transparent means "use the default colour".
-                Color foreColor = (item.ForeColor != Color.FromKnownColor(KnownColor.Transparent)) ? item.ForeColor : e.ForeColor;
-                // Bold font is created on every draw and not disposed.
+                brush.Color = (item.ForeColor != Color.FromKnownColor(KnownColor.Transparent)) ? item.ForeColor : e.ForeColor;
+                // The bold font is made for this draw and disposed after it.
                 Font font = item.Mark ? new Font(e.Font, FontStyle.Bold) : e.Font;
                 if (item.ImageIndex != -1)
                 {
                     // The icon sits at the item's indent, with the text to its right.
                     this.ImageList.Draw(e.Graphics, e.Bounds.Left + item.Retract, e.Bounds.Top, item.ImageIndex);
-                    e.Graphics.DrawString(item.Text, font, new SolidBrush(foreColor), (float) ((e.Bounds.Left + this.imgs.ImageSize.Width) + item.Retract), (float) (e.Bounds.Top + ((e.Bounds.Height - e.Font.Height) / 2)));
+                    e.Graphics.DrawString(item.Text, font, brush, (float) ((e.Bounds.Left + this.imgs.ImageSize.Width) + item.Retract), (float) (e.Bounds.Top + ((e.Bounds.Height - e.Font.Height) / 2)));
                 }
                 else
                 {
-                    e.Graphics.DrawString(item.Text, font, new SolidBrush(foreColor), (float) ((e.Bounds.Left + this.imgs.ImageSize.Width) + item.Retract), (float) (e.Bounds.Top + ((e.Bounds.Height - e.Font.Height) / 2)));
+                    e.Graphics.DrawString(item.Text, font, brush, (float) ((e.Bounds.Left + this.imgs.ImageSize.Width) + item.Retract), (float) (e.Bounds.Top + ((e.Bounds.Height - e.Font.Height) / 2)));
+                }
+                if (item.Mark)
+                {
+                    font.Dispose();
                 }
             }
             else
             {
-                e.Graphics.DrawString(base.Items[e.Index].ToString(), e.Font, new SolidBrush(e.ForeColor), (float) (e.Bounds.Left + this.imgs.ImageSize.Width), (float) (e.Bounds.Top + ((e.Bounds.Height - e.Font.Height) / 2)));
+                e.Graphics.DrawString(base.Items[e.Index].ToString(), e.Font, brush, (float) (e.Bounds.Left + this.imgs.ImageSize.Width), (float) (e.Bounds.Top + ((e.Bounds.Height - e.Font.Height) / 2)));
             }
+            brush.Dispose();
             base.OnDrawItem(e);
         }
 

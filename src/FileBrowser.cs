@@ -1513,8 +1513,7 @@ namespace LControl
 			}
 			catch(Exception)
 			{
-				// cbPath_DropDown shows the error.
-				throw;
+				
 			}
 		}
 

@@ -81,12 +81,12 @@ namespace LControl
 			//FileView MouseUp event
 			this.FileView.MouseUp += new MouseEventHandler(FileView_MouseUp);
 			
-			this.FileView.DragDrop += new DragEventHandler(FileView_DrapDrop);
+			this.FileView.DragDrop += new DragEventHandler(FileView_DragDrop);
 			this.FileView.DragLeave += new EventHandler(FileView_DragLeave);
 
 			//FileView Clumnclick event
 			FileView.ColumnClick += new ColumnClickEventHandler(FileView_ColumnClick);
-			FileView.DragOver += new DragEventHandler(FileView_DrapOver);
+			FileView.DragOver += new DragEventHandler(FileView_DragOver);
 
 			//Init FileView Sorter
 			FileView.ListViewItemSorter = new FileViewItemCompare(0,SortOrder.Ascending);
@@ -126,7 +126,7 @@ namespace LControl
 			DriveView.Groups[1].Header = LControl_Language.strDriveView_Removable;
 			DriveName.Text = LControl_Language.strDriveView_Name;
 			Drive_Type.Text = LControl_Language.strType;
-			DirveTotalSize.Text = LControl_Language.strTotalSize;
+			DriveTotalSize.Text = LControl_Language.strTotalSize;
 			DriveTotalFreeSize.Text = LControl_Language.strTotalFreeSize;
 
 			FileView.Groups[0].Header = LControl_Language.strFile;
@@ -198,7 +198,7 @@ namespace LControl
         private System.Windows.Forms.ListView DriveView;
         private System.Windows.Forms.ColumnHeader DriveName;
         private System.Windows.Forms.ColumnHeader Drive_Type;
-        private System.Windows.Forms.ColumnHeader DirveTotalSize;
+        private System.Windows.Forms.ColumnHeader DriveTotalSize;
         private System.Windows.Forms.ColumnHeader DriveTotalFreeSize;
         private System.Windows.Forms.ContextMenuStrip Menu_FileOpe;
         private System.Windows.Forms.ToolStripMenuItem Menu_NewFolder;
@@ -268,7 +268,7 @@ namespace LControl
 			this.DriveView = new System.Windows.Forms.ListView();
 			this.DriveName = new System.Windows.Forms.ColumnHeader();
 			this.Drive_Type = new System.Windows.Forms.ColumnHeader();
-			this.DirveTotalSize = new System.Windows.Forms.ColumnHeader();
+			this.DriveTotalSize = new System.Windows.Forms.ColumnHeader();
 			this.DriveTotalFreeSize = new System.Windows.Forms.ColumnHeader();
 			this.Menu_FileOpe = new System.Windows.Forms.ContextMenuStrip(this.components);
 			this.Menu_Refresh = new System.Windows.Forms.ToolStripMenuItem();
@@ -381,7 +381,7 @@ namespace LControl
 			this.DriveView.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
             this.DriveName,
             this.Drive_Type,
-            this.DirveTotalSize,
+            this.DriveTotalSize,
             this.DriveTotalFreeSize});
 			this.DriveView.Dock = System.Windows.Forms.DockStyle.Fill;
 			listViewGroup3.Header = "硬盘";
@@ -412,10 +412,10 @@ namespace LControl
 			this.Drive_Type.Text = "类型";
 			this.Drive_Type.Width = 100;
 			// 
-			// DirveTotalSize
+			// DriveTotalSize
 			// 
-			this.DirveTotalSize.Text = "大小";
-			this.DirveTotalSize.Width = 80;
+			this.DriveTotalSize.Text = "大小";
+			this.DriveTotalSize.Width = 80;
 			// 
 			// DriveTotalFreeSize
 			// 
@@ -1019,7 +1019,7 @@ namespace LControl
 		}
 
 
-		private void FileView_DrapOver(object sender, DragEventArgs e)
+		private void FileView_DragOver(object sender, DragEventArgs e)
 		{
 			// Only the shell "FileDrop" format is accepted. Other data keeps the default None
 			// effect and cannot be dropped.
@@ -1035,7 +1035,7 @@ namespace LControl
 			
 		}
 
-		private void FileView_DrapDrop(object sender, System.Windows.Forms.DragEventArgs e)
+		private void FileView_DragDrop(object sender, System.Windows.Forms.DragEventArgs e)
 		{
 			if(e.Data.GetDataPresent("FileDrop"))
 			{

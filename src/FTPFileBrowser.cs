@@ -25,10 +25,10 @@ namespace LControl
             this.CurrentPath = "/";
 
             ftpClient = new FTPClient();
-            ftpClient.ShowMsgEvent += new ShowMsgDele(this_ShowMsg);
+            ftpClient.ShowMsgEvent += new ShowMsgDele(ftpClient_ShowMsg);
         }
 
-        private void this_ShowMsg(object sender, ShowMsgEventArgs args)
+        private void ftpClient_ShowMsg(object sender, ShowMsgEventArgs args)
         {
             if (this.ShowMsgEvent != null)
             {

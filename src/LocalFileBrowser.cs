@@ -64,7 +64,7 @@ namespace LControl
             Directory.CreateDirectory(name);
         }
 
-        protected override void CustomOperation(object sender, ItemInfo[] Fils)
+        protected override void CustomOperation(object sender, ItemInfo[] Files)
         {
         }
 
@@ -102,10 +102,9 @@ namespace LControl
         /// </summary>
         protected override void DrapFiles(string[] Files)
         {
-            FileInfo info = null;
             foreach (string file in Files)
             {
-                info = FileSystem.GetFileInfo(file);
+                FileInfo info = FileSystem.GetFileInfo(file);
                 // FileInfo of a folder path still reports the Directory attribute, which picks the
                 // folder copy.
                 if ((info.Attributes & FileAttributes.Directory) != 0)
@@ -125,21 +124,14 @@ namespace LControl
         /// </summary>
         protected override void GetDirectionsAndFiles(string path, string filter, out LDirectoryInfo[] Dirs, out LFileInfo[] Files)
         {
-            DirectoryInfo info;
-            FileInfo[] fileInfos;
-            DirectoryInfo[] dirInfos;
-            int position;
             try
             {
-                // Reset before the calls that can throw, so nothing partial is used.
-                dirInfos = null;
-                fileInfos = null;
-                info = new DirectoryInfo(path);
-                dirInfos = info.GetDirectories();
-                fileInfos = info.GetFiles();
+                DirectoryInfo info = new DirectoryInfo(path);
+                DirectoryInfo[] dirInfos = info.GetDirectories();
+                FileInfo[] fileInfos = info.GetFiles();
                 Dirs = new LDirectoryInfo[dirInfos.Length];
                 Files = new LFileInfo[fileInfos.Length];
-                position = 0;
+                int position = 0;
                 foreach (DirectoryInfo dirInfo in dirInfos)
                 {
                     Dirs[position++] = new LDirectoryInfo(dirInfo);
@@ -186,16 +178,12 @@ namespace LControl
         /// </summary>
         protected override void GetSubDirectorys(string path, out LDirectoryInfo[] Dirs)
         {
-            DirectoryInfo info;
-            DirectoryInfo[] dirInfos;
-            int position;
             try
             {
-                dirInfos = null;
-                info = new DirectoryInfo(path);
-                dirInfos = info.GetDirectories();
+                DirectoryInfo info = new DirectoryInfo(path);
+                DirectoryInfo[] dirInfos = info.GetDirectories();
                 Dirs = new LDirectoryInfo[dirInfos.Length];
-                position = 0;
+                int position = 0;
                 foreach (DirectoryInfo dirInfo in dirInfos)
                 {
                     Dirs[position++] = new LDirectoryInfo(dirInfo);
@@ -210,11 +198,11 @@ namespace LControl
 
         private void InitializeComponent()
         {
-            base.SuspendLayout();
-            base.AutoScaleDimensions = new SizeF(6f, 12f);
+            this.SuspendLayout();
+            this.AutoScaleDimensions = new SizeF(6f, 12f);
             this.Name = "LocalFileBrowser";
-            base.ResumeLayout(false);
-            base.PerformLayout();
+            this.ResumeLayout(false);
+            this.PerformLayout();
         }
 
         /// <summary>

@@ -72,11 +72,8 @@ namespace LControl
         {
             try
             {
-                DirectoryInfo Dobj;
-                DirectoryInfo[] DobjS = null;
-
-                Dobj = new DirectoryInfo(path);
-                DobjS = Dobj.GetDirectories();
+                DirectoryInfo Dobj = new DirectoryInfo(path);
+                DirectoryInfo[] DobjS = Dobj.GetDirectories();
 
                 Dirs = new LDirectoryInfo[DobjS.Length];
 

@@ -21,7 +21,6 @@ namespace LControl
 
         public int Compare(object item1, object item2)
         {
-            int result;
             ListViewItem item = item1 as ListViewItem;
             ListViewItem other = item2 as ListViewItem;
             if (((ItemInfo) item.Tag).Type == ((ItemInfo) other.Tag).Type)
@@ -30,14 +29,11 @@ namespace LControl
                 // length 0.
                 if (this.ColumnIndex == 2)
                 {
-                    ItemInfo tag;
+                    ItemInfo tag = (ItemInfo) item.Tag;
                     long length;
-                    tag = (ItemInfo) item.Tag;
                     if (tag.Type == FileType.File)
                     {
-                        LFileInfo info;
-                        info = (LFileInfo) tag.Info;
-                        length = info.Length;
+                        length = ((LFileInfo) tag.Info).Length;
                     }
                     else
                     {
@@ -46,9 +42,7 @@ namespace LControl
                     tag = (ItemInfo) other.Tag;
                     if (tag.Type == FileType.File)
                     {
-                        LFileInfo otherInfo;
-                        otherInfo = (LFileInfo) tag.Info;
-                        length -= otherInfo.Length;
+                        length -= ((LFileInfo) tag.Info).Length;
                     }
                     if (this.Order == SortOrder.Ascending)
                     {
@@ -68,13 +62,9 @@ namespace LControl
             // Files sort before folders regardless of Order.
             if (((ItemInfo) item.Tag).Type == FileType.Folder)
             {
-                result = 1;
+                return 1;
             }
-            else
-            {
-                result = -1;
-            }
-            return result;
+            return -1;
         }
 
         public int Column

@@ -55,7 +55,7 @@ namespace System.Windows.Forms
             {
                 // Text is always offset by the image width so entries line up whether or not they
                 // have an icon.
-                e.Graphics.DrawString(base.Text, e.Font, brush, (float) (e.Bounds.Left + this.imgs.ImageSize.Width), (float) (e.Bounds.Top + ((e.Bounds.Height - e.Font.Height) / 2)));
+                e.Graphics.DrawString(base.Text, e.Font, brush, e.Bounds.Left + this.imgs.ImageSize.Width, e.Bounds.Top + ((e.Bounds.Height - e.Font.Height) / 2));
             }
             else if (base.Items[e.Index].GetType() == typeof(ComboBoxExItem))
             {
@@ -68,11 +68,11 @@ namespace System.Windows.Forms
                 {
                     // The icon sits at the item's indent, with the text to its right.
                     this.ImageList.Draw(e.Graphics, e.Bounds.Left + item.Retract, e.Bounds.Top, item.ImageIndex);
-                    e.Graphics.DrawString(item.Text, font, brush, (float) ((e.Bounds.Left + this.imgs.ImageSize.Width) + item.Retract), (float) (e.Bounds.Top + ((e.Bounds.Height - e.Font.Height) / 2)));
+                    e.Graphics.DrawString(item.Text, font, brush, (e.Bounds.Left + this.imgs.ImageSize.Width) + item.Retract, e.Bounds.Top + ((e.Bounds.Height - e.Font.Height) / 2));
                 }
                 else
                 {
-                    e.Graphics.DrawString(item.Text, font, brush, (float) ((e.Bounds.Left + this.imgs.ImageSize.Width) + item.Retract), (float) (e.Bounds.Top + ((e.Bounds.Height - e.Font.Height) / 2)));
+                    e.Graphics.DrawString(item.Text, font, brush, (e.Bounds.Left + this.imgs.ImageSize.Width) + item.Retract, e.Bounds.Top + ((e.Bounds.Height - e.Font.Height) / 2));
                 }
                 if (item.Mark)
                 {
@@ -81,7 +81,7 @@ namespace System.Windows.Forms
             }
             else
             {
-                e.Graphics.DrawString(base.Items[e.Index].ToString(), e.Font, brush, (float) (e.Bounds.Left + this.imgs.ImageSize.Width), (float) (e.Bounds.Top + ((e.Bounds.Height - e.Font.Height) / 2)));
+                e.Graphics.DrawString(base.Items[e.Index].ToString(), e.Font, brush, e.Bounds.Left + this.imgs.ImageSize.Width, e.Bounds.Top + ((e.Bounds.Height - e.Font.Height) / 2));
             }
             brush.Dispose();
             base.OnDrawItem(e);

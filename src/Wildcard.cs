@@ -73,9 +73,9 @@ namespace LControl
                     break;
 
                 default:
-                    // 0x61 - 0x41 is the lower/upper case distance, so 'a' matches 'A' and 'A'
+                    // 'a' - 'A' is the lower/upper case distance, so 'a' matches 'A' and 'A'
                     // matches 'a'.
-                    if (((c != cp) && (((c < 'a') || (c > 'z')) || (c != (cp + 0x61) - 0x41))) && (((c < 'A') || (c > 'Z')) || (cp != (c + 0x61) - 0x41)))
+                    if (((c != cp) && (((c < 'a') || (c > 'z')) || (c != (cp + 'a') - 'A'))) && (((c < 'A') || (c > 'Z')) || (cp != (c + 'a') - 'A')))
                     {
                         return false;
                     }

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace LControl.Tests
 {
-    /// <summary>Jobs 18-20: the folder tree, the command box and the owner-drawn combo box.</summary>
+    /// <summary>The folder tree, the command box and the owner-drawn combo box.</summary>
     public class ControlTests
     {
         static TreeView Tree(FolderBrowser f) { return Ui.Get<TreeView>(f, "FolderTree"); }
@@ -23,7 +23,7 @@ namespace LControl.Tests
         }
 
         [Fact]
-        public void Job18_LocalFolderTreeExpandsSelectsAndReportsPaths()
+        public void LocalFolderTreeExpandsSelectsAndReportsPaths()
         {
             Ui.Run(() =>
             {
@@ -58,7 +58,7 @@ namespace LControl.Tests
         }
 
         [Fact]
-        public void Job18_SelectedPathOutsideTheRootOrMissingThrows()
+        public void SelectedPathOutsideTheRootOrMissingThrows()
         {
             Ui.Run(() =>
             {
@@ -76,7 +76,7 @@ namespace LControl.Tests
         }
 
         [Fact]
-        public void Job18_BaseFolderBrowserTakesDrivesAndFoldersFromTheCaller()
+        public void BaseFolderBrowserTakesDrivesAndFoldersFromTheCaller()
         {
             Ui.Run(() =>
             {
@@ -124,7 +124,7 @@ namespace LControl.Tests
         }
 
         [Fact]
-        public void Job19_CommandLineRaisesCommandsAndShowsOutput()
+        public void CommandLineRaisesCommandsAndShowsOutput()
         {
             Ui.Run(() =>
             {
@@ -148,7 +148,7 @@ namespace LControl.Tests
         }
 
         [Fact]
-        public void Job19_EachCommandArrivesWithTheDefaultEmptyPrompt()
+        public void EachCommandArrivesWithTheDefaultEmptyPrompt()
         {
             Ui.Run(() =>
             {
@@ -165,7 +165,7 @@ namespace LControl.Tests
         }
 
         [Fact]
-        public void Job19_OutputWhileTypingGoesBeforeTheHalfCommand()
+        public void OutputWhileTypingGoesBeforeTheHalfCommand()
         {
             Ui.Run(() =>
             {
@@ -187,7 +187,7 @@ namespace LControl.Tests
         }
 
         [Fact]
-        public void Job19_TextBeforeThePromptIsPutBack()
+        public void TextBeforeThePromptIsPutBack()
         {
             Ui.Run(() =>
             {
@@ -203,7 +203,7 @@ namespace LControl.Tests
         }
 
         [Fact]
-        public void Job19_ContextMenuCopyCutPasteAndClear()
+        public void ContextMenuCopyCutPasteAndClear()
         {
             Ui.Run(() =>
             {
@@ -230,7 +230,7 @@ namespace LControl.Tests
         }
 
         [Fact]
-        public void Job20_ComboBoxExDrawsIconIndentColourAndBold()
+        public void ComboBoxExDrawsIconIndentColourAndBold()
         {
             Ui.Run(() =>
             {
@@ -284,7 +284,7 @@ namespace LControl.Tests
         }
 
         [Fact]
-        public void Job20_DisableMouseWheelDropsWheelMessages()
+        public void DisableMouseWheelDropsWheelMessages()
         {
             Ui.Run(() =>
             {

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace LControl.Tests
 {
-    /// <summary>Job 17: FTPFileBrowser and FTPClient against a real pyftpdlib server.</summary>
+    /// <summary>FTPFileBrowser and FTPClient against a real pyftpdlib server.</summary>
     public class FtpTests : IDisposable
     {
         readonly FtpServer server = new FtpServer();
@@ -27,7 +27,7 @@ namespace LControl.Tests
         [Theory]
         [InlineData(FTPDataTransMode.Pasv, "PASV")]
         [InlineData(FTPDataTransMode.Port, "PORT 127,0,0,1,")]
-        public void Job17_BrowseTheServer(FTPDataTransMode mode, string dataCommand)
+        public void BrowseTheServer(FTPDataTransMode mode, string dataCommand)
         {
             Ui.Run(() =>
             {

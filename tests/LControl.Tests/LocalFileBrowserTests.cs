@@ -49,7 +49,7 @@ namespace LControl.Tests
         }
     }
 
-    /// <summary>Jobs 1-16: LocalFileBrowser on a form, driven through its toolbar, menus, list and path box.</summary>
+    /// <summary>LocalFileBrowser on a form, driven through its toolbar, menus, list and path box.</summary>
     public class LocalFileBrowserTests
     {
         readonly string d;
@@ -104,7 +104,7 @@ namespace LControl.Tests
         }
 
         [Fact]
-        public void Job01_DriveViewGroupsDrivesSortsAndOpensOne()
+        public void DriveViewGroupsDrivesSortsAndOpensOne()
         {
             Ui.Run(() =>
             {
@@ -135,7 +135,7 @@ namespace LControl.Tests
         }
 
         [Fact]
-        public void Job02_FolderListsFoldersThenFilesAndHiddenOnlyWhenAsked()
+        public void FolderListsFoldersThenFilesAndHiddenOnlyWhenAsked()
         {
             Ui.Run(() =>
             {
@@ -157,7 +157,7 @@ namespace LControl.Tests
         }
 
         [Fact]
-        public void Job03_DoubleClickFolderUpAndRefresh()
+        public void DoubleClickFolderUpAndRefresh()
         {
             Ui.Run(() =>
             {
@@ -182,7 +182,7 @@ namespace LControl.Tests
         }
 
         [Fact]
-        public void Job04_PathBoxOpensTypedPathsAndDropDownItems()
+        public void PathBoxOpensTypedPathsAndDropDownItems()
         {
             Ui.Run(() =>
             {
@@ -226,7 +226,7 @@ namespace LControl.Tests
         }
 
         [Fact]
-        public void Job04_WrongPathShowsErrorAndKeepsLastGoodOne()
+        public void WrongPathShowsErrorAndKeepsLastGoodOne()
         {
             Ui.Run(() =>
             {
@@ -244,7 +244,7 @@ namespace LControl.Tests
         }
 
         [Fact]
-        public void Job05_FilterTextAndFilterDialog()
+        public void FilterTextAndFilterDialog()
         {
             Ui.Run(() =>
             {
@@ -270,7 +270,7 @@ namespace LControl.Tests
         }
 
         [Fact]
-        public void Job06_ColumnSortAndViewModes()
+        public void ColumnSortAndViewModes()
         {
             Ui.Run(() =>
             {
@@ -295,7 +295,7 @@ namespace LControl.Tests
         }
 
         [Fact]
-        public void Job07_FolderTreeFollowsThePathAndOpensTheSelectedNode()
+        public void FolderTreeFollowsThePathAndOpensTheSelectedNode()
         {
             Ui.Run(() =>
             {
@@ -319,7 +319,7 @@ namespace LControl.Tests
         }
 
         [Fact]
-        public void Job08_NewFolderFromTheNameDialog()
+        public void NewFolderFromTheNameDialog()
         {
             Ui.Run(() =>
             {
@@ -336,7 +336,7 @@ namespace LControl.Tests
         }
 
         [Fact]
-        public void Job09_RenameByMenuAndByLabelEdit()
+        public void RenameByMenuAndByLabelEdit()
         {
             Ui.Run(() =>
             {
@@ -360,7 +360,7 @@ namespace LControl.Tests
         }
 
         [Fact]
-        public void Job10_CutCopyAndPaste()
+        public void CutCopyAndPaste()
         {
             Ui.Run(() =>
             {
@@ -396,7 +396,7 @@ namespace LControl.Tests
         }
 
         [Fact]
-        public void Job11_CopyToAndMoveToAFolderFromTheDialog()
+        public void CopyToAndMoveToAFolderFromTheDialog()
         {
             Ui.Run(() =>
             {
@@ -420,7 +420,7 @@ namespace LControl.Tests
         }
 
         [Fact]
-        public void Job12_DeleteByKeyToolbarAndMenu()
+        public void DeleteByKeyToolbarAndMenu()
         {
             Ui.Run(() =>
             {
@@ -442,7 +442,7 @@ namespace LControl.Tests
         }
 
         [Fact]
-        public void Job13_DroppedFilesAndFoldersAreCopiedIn()
+        public void DroppedFilesAndFoldersAreCopiedIn()
         {
             Ui.Run(() =>
             {
@@ -463,7 +463,7 @@ namespace LControl.Tests
         }
 
         [Fact]
-        public void Job14_DoubleClickOnAFileRaisesFileDoubleClick()
+        public void DoubleClickOnAFileRaisesFileDoubleClick()
         {
             Ui.Run(() =>
             {
@@ -480,7 +480,7 @@ namespace LControl.Tests
         }
 
         [Fact]
-        public void Job15_HostMenus()
+        public void HostMenus()
         {
             Ui.Run(() =>
             {
@@ -515,7 +515,7 @@ namespace LControl.Tests
         }
 
         [Fact]
-        public void Job16_ChineseTextsUnderZhCnAndEnglishElsewhere()
+        public void ChineseTextsUnderZhCnAndEnglishElsewhere()
         {
             Ui.Run(() =>
             {

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace LControl.Tests
 {
-    /// <summary>Job 21: Wildcard.CompareString and LPath.</summary>
+    /// <summary>Wildcard.CompareString and LPath.</summary>
     public class WildcardAndPathTests
     {
         [Theory]
